@@ -23,8 +23,8 @@ namespace RVM.Rest.Example
             {
                 Console.WriteLine("Usuario: " + user.name);
                 string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm");
-                new PuntoService().SetPuntos(new InsertablePunto { maquina_id = "RVM-0001", puntos = 10, participante_id = user.id, created_at = now, updated_at = now, Active = 1, destino = PointsDestination.Acumulate.ToString() });
-                Console.WriteLine("10 puntos registrados para " + user.id);
+                bool registrados = new PuntoService().SetPuntos(new InsertablePunto { maquina_id = "RVM-0001", puntos = 10, participante_id = user.id, created_at = now, updated_at = now, Active = 1, destino = PointsDestination.Acumulate.ToString() });
+                Console.WriteLine((registrados ? "10 puntos registrados para " : "No se registraron los puntos de ") + user.id);
             }
 
             Console.WriteLine("Cupon de 12.34: " + new TicketFormat(12.34f, 1, 7).BarcodeValue);

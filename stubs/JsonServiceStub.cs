@@ -1,6 +1,7 @@
 // Stand-in for the machine's local JSON service and for the central (remote) one, which cannot be
 // had here. It serves POST {base}{table}/{action} with select, insert, update and delete over
-// tables kept in memory, loaded at start from a seed file { "table": [rows] }; any GET answers 200.
+// tables kept in memory, loaded at start from a seed file { "table": [rows] }; a table that the seed
+// file lacks answers 404, and any GET answers 200.
 // Usage: mono JsonServiceStub.exe http://localhost:5080/ stubs/local.json
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -62,6 +63,11 @@ namespace RVM.Stubs
                     {
                         answer = Handle(table, action, body);
                     }
+                    if (answer == null)
+                    {
+                        context.Response.StatusCode = 404;
+                        answer = "";
+                    }
                     Console.WriteLine(DateTime.Now.ToString("HH:mm:ss") + " " + table + "/" + action + ": " + body.Count + " item(s)");
                 }
 
@@ -77,7 +83,7 @@ namespace RVM.Stubs
             List<JObject> rows;
             if (!Tables.TryGetValue(table, out rows))
             {
-                Tables[table] = rows = new List<JObject>();
+                return null;
             }
 
             switch (action)

@@ -26,7 +26,7 @@ namespace RVM.Tests
         [Fact]
         public void PointsAreRecorded()
         {
-            new PuntoService().SetPuntos(new InsertablePunto { maquina_id = "RVM-0001", puntos = 10, participante_id = "u1", Active = 1 });
+            Assert.True(new PuntoService().SetPuntos(new InsertablePunto { maquina_id = "RVM-0001", puntos = 10, participante_id = "u1", Active = 1 }));
 
             var punto = Rows(Local, "puntos").Last();
             Assert.Equal(10f, (float)punto["puntos"]);
@@ -53,6 +53,34 @@ namespace RVM.Tests
                 Assert.Equal(new[] { "InicioSesion 1001", "BotellaAceptada 7501055300075" },
                     arrived.Select(m => m.Server + " " + m.InformacionAdicional).ToArray());
             }
+        }
+
+        [Fact]
+        public void AFailedInsertIsReportedToTheCaller()
+        {
+            Local.Tables.Remove("puntos");
+            Local.Tables.Remove("users");
+            UserService service = new UserService();
+
+            Assert.False(new PuntoService().SetPuntos(new InsertablePunto { maquina_id = "RVM-0001", puntos = 10, participante_id = "u1", Active = 1 }));
+            Assert.False(service.InsertUser(new User { id = "u5" }));
+            Assert.False(service.InsertUserList(new List<User> { new User { id = "u6" } }));
+        }
+
+        [Fact]
+        public void AThrowingHandlerDoesNotStopThePolling()
+        {
+            int calls = 0;
+            using (WSToEventParser parser = new WSToEventParser())
+            {
+                parser.ComunicationArrived += (sender, e) => { if (Interlocked.Increment(ref calls) == 1) throw new InvalidOperationException(); };
+                for (int i = 0; i < 50 && Rows(Local, "comunicacion").Count > 0; i++)
+                {
+                    Thread.Sleep(100);
+                }
+            }
+
+            Assert.Empty(Rows(Local, "comunicacion"));
         }
 
         [Fact]

@@ -83,6 +83,20 @@ namespace RVM.Tests
         }
 
         [Fact]
+        public void AnUploadThatTheRemoteServiceRejectsKeepsTheLocalRows()
+        {
+            Remote.Tables.Remove("fallas");
+            Remote.Tables.Remove("material");
+            Remote.Tables.Remove("puntos");
+
+            RunUpdater("");
+
+            Assert.Equal(new[] { "f1" }, Ids(Local, "fallas"));
+            Assert.Equal(new[] { "m1", "m2" }, Ids(Local, "material"));
+            Assert.Equal(new[] { "p1", "p2" }, Ids(Local, "puntos"));
+        }
+
+        [Fact]
         public void ARemoteCollectionResetsTheCountersOnBothSides()
         {
             Remote.Tables["maquinas"][0]["Recolectada"] = "1";

@@ -160,7 +160,7 @@ namespace RVM.RemoteUpdate
         }
 
         /// <summary>
-        /// Returns the literal NULL for DateTime.MinValue, otherwise a CONVERT expression to embed
+        /// Returns the literal NULL for DateTime.MinValue, otherwise a CAST expression to embed
         /// in SQL text. The padded month, day, hour and minute strings are built but the expression
         /// uses the unpadded parts, e.g. 5 March 2021 09:07 becomes '2021-3-5 9:7'.
         /// </summary>
@@ -181,7 +181,7 @@ namespace RVM.RemoteUpdate
 
             if (_Fecha != DateTime.MinValue)
             {
-                Fecha = $"CONVERT(DATETIME,'{fechaAEvaluar.Year.ToString()}-{fechaAEvaluar.Month.ToString()}-{fechaAEvaluar.Day.ToString()} {fechaAEvaluar.Hour.ToString()}:{fechaAEvaluar.Minute.ToString()}',102)";
+                Fecha = $"CAST('{fechaAEvaluar.Year.ToString()}-{fechaAEvaluar.Month.ToString()}-{fechaAEvaluar.Day.ToString()} {fechaAEvaluar.Hour.ToString()}:{fechaAEvaluar.Minute.ToString()}' AS DATETIME)";
             }
             return Fecha;
         }
@@ -195,7 +195,7 @@ namespace RVM.RemoteUpdate
         {
             get
             {
-                string Comando = $"SELECT Iva FROM [ve].[Iva]";
+                string Comando = $"SELECT Iva FROM `ve`.`Iva`";
                 var row = ExecutaEscalar(Comando);
                 string MoIva = "";
                 MoIva = row.ToString();
@@ -207,7 +207,7 @@ namespace RVM.RemoteUpdate
             }
             set
             {
-                string Comando = $"INSERT INTO [ct].[Iva] (Iva, Fecha) VALUES ({value.ToString()}, {ToFecha(DateTime.Today)})";
+                string Comando = $"INSERT INTO `ct`.`Iva` (Iva, Fecha) VALUES ({value.ToString()}, {ToFecha(DateTime.Today)})";
                 ExecutaEscalar(Comando);
             }
         }
@@ -252,7 +252,7 @@ namespace RVM.RemoteUpdate
         public bool ValidaExistencia(String Tabla, String Campo, String Value)
         {
             bool val = false;
-            string Comando = $"SELECT Count([{Campo}]) FROM {Tabla} WHERE ([{Campo}] = @Value)";
+            string Comando = $"SELECT Count(`{Campo}`) FROM {Tabla} WHERE (`{Campo}` = @Value)";
             if (int.Parse(ExecutaEscalar(Comando, new string[] { "@Value" }, new object[] { Value ?? "" }).ToString()) > 0)
             {
                 val = true;
@@ -267,7 +267,7 @@ namespace RVM.RemoteUpdate
         public string GetDocumentStringFromBD(DocumentosRtfServer Doc)
         {
             int DocInt = (int)Doc;
-            string Comando = $"SELECT Rtf FROM RtfDocs WITH (NOLOCK) WHERE ID={DocInt}";
+            string Comando = $"SELECT Rtf FROM RtfDocs WHERE ID={DocInt}";
             string Texto = ExecutaEscalar(Comando).ToString();
             return Texto;
         }

@@ -219,10 +219,12 @@ namespace RVM.RemoteUpdate
         {
             PuntoService puntosService = new PuntoService();
             List<Punto> puntoList = puntosService.GetPuntos();
-            // Rows are deleted locally only after the remote insert, so none are lost if the run
-            // stops between them.
-            puntosService.InsertRemotePuntos(puntoList);
-            puntosService.DeletePuntos(puntoList);
+            // Rows are deleted locally only after the remote insert succeeded, so none are lost if
+            // it fails or the run stops between them.
+            if (puntosService.InsertRemotePuntos(puntoList))
+            {
+                puntosService.DeletePuntos(puntoList);
+            }
             
             Console.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm") + " Puntos updated");
         }
@@ -231,8 +233,10 @@ namespace RVM.RemoteUpdate
         {
             MaterialService materialService = new MaterialService();
             List<Material> materialList = materialService.GetMaterials();
-            materialService.InsertRemoteMaterial(materialList);
-            materialService.DeleteMaterials(materialList);
+            if (materialService.InsertRemoteMaterial(materialList))
+            {
+                materialService.DeleteMaterials(materialList);
+            }
             Console.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm") + " Materials updated");
         }
 
@@ -290,8 +294,10 @@ namespace RVM.RemoteUpdate
         {
             FallaService fallaService = new FallaService();
             List<Falla> fallaList = fallaService.GetFallas();
-            fallaService.InsertRemoteFalllas(fallaList);
-            fallaService.DeleteFallas(fallaList);
+            if (fallaService.InsertRemoteFalllas(fallaList))
+            {
+                fallaService.DeleteFallas(fallaList);
+            }
             Console.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm") + " Fallas updated");
         }
 
@@ -323,7 +329,7 @@ namespace RVM.RemoteUpdate
             Console.WriteLine($"Se ejecutara de nuevo en {MINUTES_TO_RUN} Minutos");
             Console.WriteLine("Presione cualquier tecla para finalizar");
             string res = Console.ReadLine();
-            if(res.Contains ("go"))
+            if(res != null && res.Contains ("go"))
             {
                 DownloadParticipantes();
             }

@@ -14,7 +14,7 @@ namespace RVM.Rest.Models
         public TicketFormat(float Importe, int CurrentTicketNumber, int Tienda)
         {
             //Importe
-            int i = (int) Math.Truncate(Importe * 100);
+            int i = (int) Math.Round(Importe * 100);
             // The amount in cents, padded with zeros to 5 digits and keeping only the last 5. For
             // example 12.34 becomes "01234"; 1000.00 becomes 100000, which is cut to "00000".
             string output = "00000";

@@ -69,9 +69,10 @@ namespace RVM.Rest.Services
         }
 
         /// <summary>
-        /// Sends the whole list as one JSON array to the remote insert endpoint.
+        /// Sends the whole list as one JSON array to the remote insert endpoint; returns false when
+        /// the insert failed.
         /// </summary>
-        public void InsertRemoteFalllas(List<Falla> newFallas)
+        public bool InsertRemoteFalllas(List<Falla> newFallas)
         {
             try
             {
@@ -87,7 +88,9 @@ namespace RVM.Rest.Services
             }
             catch (Exception ex)
             {
+                return false;
             }
+            return true;
         }
 
         /// <summary>

@@ -44,9 +44,10 @@ namespace RVM.Rest.Services
         }
 
         /// <summary>
-        /// Sends the whole list as one JSON array to the remote insert endpoint.
+        /// Sends the whole list as one JSON array to the remote insert endpoint; returns false when
+        /// the insert failed.
         /// </summary>
-        public void InsertRemoteMaterial(List<Material> newMaterials)
+        public bool InsertRemoteMaterial(List<Material> newMaterials)
         {
             try
             {
@@ -62,7 +63,9 @@ namespace RVM.Rest.Services
             }
             catch (Exception ex)
             {
+                return false;
             }
+            return true;
         }
 
         /// <summary>

@@ -7,15 +7,15 @@ namespace RVM.Rest.Services
 {
     /// <summary>
     /// Client for the point records on the local JSON service; every call is a synchronous POST
-    /// with a JSON body, and every failure is swallowed.
+    /// with a JSON body, and every failure is swallowed; the inserts report it as false.
     /// </summary>
     public class PuntoService
     {
         /// <summary>
         /// Wraps the single record in a list because the insert endpoint is posted a JSON array,
-        /// e.g. [{...}]. Errors are ignored, so the caller cannot tell whether the insert happened.
+        /// e.g. [{...}]. Returns false when the insert failed.
         /// </summary>
-        public void SetPuntos(InsertablePunto newPunto)
+        public bool SetPuntos(InsertablePunto newPunto)
         {
             List<InsertablePunto> list = new List<InsertablePunto>();
             list.Add(newPunto);
@@ -35,7 +35,9 @@ namespace RVM.Rest.Services
             }
             catch (Exception ex)
             {
+                return false;
             }
+            return true;
         }
 
         /// <summary>
@@ -75,9 +77,9 @@ namespace RVM.Rest.Services
 
         /// <summary>
         /// Sends the whole list as one JSON array to the remote insert endpoint; an empty list is
-        /// still posted as [].
+        /// still posted as []. Returns false when the insert failed.
         /// </summary>
-        public void InsertRemotePuntos(List<Punto> newMaterials)
+        public bool InsertRemotePuntos(List<Punto> newMaterials)
         {
             try
             {
@@ -93,7 +95,9 @@ namespace RVM.Rest.Services
             }
             catch (Exception ex)
             {
+                return false;
             }
+            return true;
         }
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace RVM.Rest.Services
 {
     /// <summary>
     /// Client for user records on the local JSON service; failures are swallowed and replaced by
-    /// default values.
+    /// default values, or by false for the inserts.
     /// </summary>
     public class UserService
     {
@@ -131,10 +131,9 @@ namespace RVM.Rest.Services
         }
 
         /// <summary>
-        /// Posts the whole list in one request; a partial failure cannot be seen because every
-        /// exception is swallowed.
+        /// Posts the whole list in one request; returns false when it failed.
         /// </summary>
-        public void InsertUserList(List<User> UserList)
+        public bool InsertUserList(List<User> UserList)
         {
             try
             {
@@ -150,14 +149,17 @@ namespace RVM.Rest.Services
             }
             catch (Exception ex)
             {
+                return false;
             }
+            return true;
 
         }
 
         /// <summary>
         /// Wraps the single user in a list because the insert endpoint expects a JSON array.
+        /// Returns false when the insert failed.
         /// </summary>
-        public void InsertUser(User UserSingle)
+        public bool InsertUser(User UserSingle)
         {
             List<User> UserList = new List<User>();
             UserList.Add(UserSingle);
@@ -176,7 +178,9 @@ namespace RVM.Rest.Services
             }
             catch (Exception ex)
             {
+                return false;
             }
+            return true;
 
         }
 

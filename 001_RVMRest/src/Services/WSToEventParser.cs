@@ -59,57 +59,63 @@ namespace RVM.Rest.Services
 
         private void LoopTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
-            if (WORKING_SEMAPHORE)
+            lock (LoopTimer)
             {
-                return;
+                if (WORKING_SEMAPHORE)
+                {
+                    return;
+                }
+
+                WORKING_SEMAPHORE = true;
             }
 
-            WORKING_SEMAPHORE = true;
-
-            var currentComMsgs = cs.GetComunicacionMensajes();
-            //Vamos a devolver solo el primer msg de cada FK_Mensaje, para evitar duplicados
-            currentComMsgs.Sort((x, y) => x.Timestamp.CompareTo(y.Timestamp));
-
-            var onlyFirstMsgs = currentComMsgs.GroupBy(x => x.FK_Mensaje).Select(x => x.First()).ToList();
-
-            //Checamos cada unos de los mensajes dentro de esta tabla. 
-            foreach (var m in onlyFirstMsgs)
+            try
             {
-                //Si el mensaje es compatible con alguno del diccionario, entonces dispara el evento
-                foreach (var msg in mensajesArray)
+                var currentComMsgs = cs.GetComunicacionMensajes();
+                //Vamos a devolver solo el primer msg de cada FK_Mensaje, para evitar duplicados
+                currentComMsgs.Sort((x, y) => x.Timestamp.CompareTo(y.Timestamp));
+
+                var onlyFirstMsgs = currentComMsgs.GroupBy(x => x.FK_Mensaje).Select(x => x.First()).ToList();
+
+                //Checamos cada unos de los mensajes dentro de esta tabla. 
+                foreach (var m in onlyFirstMsgs)
                 {
-                    // An FK_Mensaje that does not match any ID in the dictionary raises no event,
-                    // but its row is still deleted below.
-                    if (m.FK_Mensaje == msg.ID)
+                    //Si el mensaje es compatible con alguno del diccionario, entonces dispara el evento
+                    foreach (var msg in mensajesArray)
                     {
-                        // Builds a new object so that each event gets its own InformacionAdicional
-                        // and the shared dictionary entry is not changed.
-                        Mensaje outputMessage = new Mensaje {
-                            Active = msg.Active,
-                            Client = msg.Client,
-                            descargada = msg.descargada,
-                            Descripcion = msg.Descripcion,
-                            FK_Sentido = msg.FK_Sentido,
-                            ID = msg.ID,
-                            id_maquina = msg.id_maquina,
-                            Server = msg.Server,
-                            InformacionAdicional  = m.InformacionAdicional
-                        };
-                        SendEvent(outputMessage);
+                        // An FK_Mensaje that does not match any ID in the dictionary raises no event,
+                        // but its row is still deleted below.
+                        if (m.FK_Mensaje == msg.ID)
+                        {
+                            // Builds a new object so that each event gets its own InformacionAdicional
+                            // and the shared dictionary entry is not changed.
+                            Mensaje outputMessage = new Mensaje {
+                                Active = msg.Active,
+                                Client = msg.Client,
+                                descargada = msg.descargada,
+                                Descripcion = msg.Descripcion,
+                                FK_Sentido = msg.FK_Sentido,
+                                ID = msg.ID,
+                                id_maquina = msg.id_maquina,
+                                Server = msg.Server,
+                                InformacionAdicional  = m.InformacionAdicional
+                            };
+                            SendEvent(outputMessage);
+                        }
                     }
                 }
-            }
 
-            // Deletes every row that was read, including the later duplicates that were not sent.
-            // Rows that arrive during the tick are kept for the next poll.
-            if (currentComMsgs.Count>0)
+                // Deletes every row that was read, including the later duplicates that were not sent.
+                // Rows that arrive during the tick are kept for the next poll.
+                if (currentComMsgs.Count>0)
+                {
+                    cs.DeleteComunicacionMensajes(currentComMsgs);
+                }
+            }
+            finally
             {
-                cs.DeleteComunicacionMensajes(currentComMsgs);
+                WORKING_SEMAPHORE = false;
             }
-
-            // If any call above throws, this line is never reached and the flag stays true, which
-            // stops all later ticks.
-            WORKING_SEMAPHORE = false;
         }
 
         private void SendEvent(Mensaje newMsg)
