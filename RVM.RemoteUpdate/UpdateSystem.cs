@@ -95,7 +95,7 @@ namespace RVM.RemoteUpdate
             Console.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm") + " Usuarios downloaded");
         }
 
-        void DownloadPatronios()
+        void DownloadPatrocinios()
         {
             PatrocinioService patrocinioService = new PatrocinioService();
             List<Patrocinador> pList = patrocinioService.GetPatrocinadorRemoto();
@@ -105,7 +105,7 @@ namespace RVM.RemoteUpdate
                 // Deletes the records in the remote list, not the previous local list, so only
                 // incoming rows are replaced.
                 patrocinioService.DeletePatrocinadores(pList);
-                patrocinioService.InsertPatrociniostList(pList);
+                patrocinioService.InsertPatrociniosList(pList);
             }
             else
             {
@@ -187,11 +187,11 @@ namespace RVM.RemoteUpdate
         {
             ParticipantService participantService = new ParticipantService();
             Participante GenericParticipant = participantService.GetParticipant(GENERIC_PARTICIPANT_ID);
-            List<Participante> localParticipantees = participantService.GetParticipantes();
+            List<Participante> localParticipantes = participantService.GetParticipantes();
 
             // A participant found remotely has its remote points added to the local ones before
             // upload.
-            foreach (var lp in localParticipantees)
+            foreach (var lp in localParticipantes)
             {
                 Participante foundParticipant = participantService.GetRemoteParticipant(lp.id);
                 if (foundParticipant.id == lp.id)
@@ -206,11 +206,11 @@ namespace RVM.RemoteUpdate
             }
 
             
-            participantService.InsertRemoteParticipantList(localParticipantees);
-            participantService.UpdateRemoteParticipantList(localParticipantees);
+            participantService.InsertRemoteParticipantList(localParticipantes);
+            participantService.UpdateRemoteParticipantList(localParticipantes);
             // Local participants are deleted after upload and only the generic participant is put
             // back.
-            participantService.DeleteParticipantes(localParticipantees);
+            participantService.DeleteParticipantes(localParticipantes);
             participantService.InsertParticipant(GenericParticipant);
             Console.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm") + " Participantes updated");
         }
@@ -294,7 +294,7 @@ namespace RVM.RemoteUpdate
         {
             FallaService fallaService = new FallaService();
             List<Falla> fallaList = fallaService.GetFallas();
-            if (fallaService.InsertRemoteFalllas(fallaList))
+            if (fallaService.InsertRemoteFallas(fallaList))
             {
                 fallaService.DeleteFallas(fallaList);
             }
@@ -321,7 +321,7 @@ namespace RVM.RemoteUpdate
         public void StartUpdate()
         {
             Console.WriteLine("Se inicializan las actualizaciones");
-            DownloadPatronios();
+            DownloadPatrocinios();
             DownloadUsers();
             DownloadConfig();
             MainTimer_Elapsed(null, null);

@@ -72,7 +72,7 @@ namespace RVM.Rest.Services
         /// Sends the whole list as one JSON array to the remote insert endpoint; returns false when
         /// the insert failed.
         /// </summary>
-        public bool InsertRemoteFalllas(List<Falla> newFallas)
+        public bool InsertRemoteFallas(List<Falla> newFallas)
         {
             try
             {

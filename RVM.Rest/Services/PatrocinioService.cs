@@ -106,7 +106,7 @@ namespace RVM.Rest.Services
         /// <summary>
         /// Posts the whole list to the local insert endpoint in one request.
         /// </summary>
-        public void InsertPatrociniostList(List<Patrocinador> PatrocinadorList)
+        public void InsertPatrociniosList(List<Patrocinador> PatrocinadorList)
         {
             try
             {

@@ -79,7 +79,7 @@ namespace RVM.Rest.Services
         /// Sends the whole list as one JSON array to the remote insert endpoint; an empty list is
         /// still posted as []. Returns false when the insert failed.
         /// </summary>
-        public bool InsertRemotePuntos(List<Punto> newMaterials)
+        public bool InsertRemotePuntos(List<Punto> newPuntos)
         {
             try
             {
@@ -89,7 +89,7 @@ namespace RVM.Rest.Services
                     wc.Headers.Add("user-agent", "Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.2; .NET CLR 1.0.3705;)");
                     wc.Headers[HttpRequestHeader.ContentType] = "application/json";
 
-                    var json = Newtonsoft.Json.JsonConvert.SerializeObject(newMaterials);
+                    var json = Newtonsoft.Json.JsonConvert.SerializeObject(newPuntos);
                     var response = wc.UploadString(url, json);
                 }
             }
