@@ -41,8 +41,8 @@ namespace RVM.Rest.Services
         }
 
         /// <summary>
-        /// Asks only for rows whose Active field equals "1". On any error the empty list from line
-        /// 42 is returned, so "no points" and "request failed" look the same.
+        /// Asks only for rows whose Active field equals "1". On any error the empty list created
+        /// above the request is returned, so "no points" and "request failed" look the same.
         /// </summary>
         public List<Punto> GetPuntos()
         {

@@ -59,7 +59,7 @@ namespace RVM.Rest.Services
             }
 
             // If the response cannot be parsed, or data is null, the exception is swallowed and
-            // the empty User from line 128 is returned.
+            // the empty User created before the request is returned.
             return user;
         }
 

@@ -13,7 +13,7 @@ namespace RVM.Rest.Services
     {
         /// <summary>
         /// Can return null: FirstOrDefault on an empty data array overwrites the default Watchdog
-        /// created on line 309. On an exception the default Watchdog is returned instead.
+        /// created before the request. On an exception the default Watchdog is returned instead.
         /// </summary>
         public Watchdog GetWatchdog()
         {
