@@ -18,7 +18,7 @@ namespace RVM.RemoteUpdate
 
         public AccessConeccion()
         {
-            ConeccionString = $"server=203.0.113.10;userid=<db-user>;password=<db-password>;database=maindb;SslMode=none";
+            ConeccionString = "server=203.0.113.10;userid=<db-user>;password=<db-password>;database=maindb;SslMode=none";
             coneccion = new MySqlConnection(ConeccionString);
         }
 
@@ -195,10 +195,9 @@ namespace RVM.RemoteUpdate
         {
             get
             {
-                string Comando = $"SELECT Iva FROM `ve`.`Iva`";
+                string Comando = "SELECT Iva FROM `ve`.`Iva`";
                 var row = ExecutaEscalar(Comando);
-                string MoIva = "";
-                MoIva = row.ToString();
+                string MoIva = row.ToString();
                 this.iva = 0;
                 MoIva = MoIva.Replace(",",".");
                 float.TryParse(MoIva, out this.iva);

@@ -19,7 +19,7 @@ namespace RVM.RemoteUpdate
 
         static void SetVersion()
         {
-            string version = FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location).FileVersion.ToString();
+            string version = FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location).FileVersion;
             WatchdogService wdService = new WatchdogService();
             var wd = wdService.GetWatchdog();
             wd.UpdaterVersion = version;

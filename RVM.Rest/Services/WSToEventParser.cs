@@ -5,8 +5,6 @@ using System.Timers;
 
 using RVM.Rest.Models;
 
-using EventArgs = System.EventArgs;
-
 namespace RVM.Rest.Services
 {
     /// <summary>
@@ -28,7 +26,7 @@ namespace RVM.Rest.Services
 
         double LOOP_TIME_MS = 200;
 
-        Timer LoopTimer = new Timer();
+        Timer LoopTimer;
         /// <summary>
         /// Skips a tick while the previous one is still running, because System.Timers raises
         /// Elapsed on thread-pool threads that can overlap.
